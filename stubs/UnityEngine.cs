@@ -92,8 +92,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).keep = true;
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -301,7 +300,11 @@ namespace UnityEngine
         public static void Register(string path, Object asset)
         {
             assets[path] = asset;
-            if (asset is GameObject g) Engine.objects.RemoveAll(o => g.Tree().Contains(o));
+            if (asset is GameObject g)
+            {
+                var tree = g.Tree().ToList();
+                Engine.objects.RemoveAll(tree.Contains);
+            }
         }
 
         public static Object Load(string path) => assets.TryGetValue(path, out var a) ? a : null;
