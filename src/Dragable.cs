@@ -38,7 +38,7 @@ public abstract class Dragable : MonoBehaviour
     }
 	
 	
-    public virtual void FixedUpdate()
+    public virtual void Update()
 	{
 
         //拖动开始

@@ -12,7 +12,8 @@ public class MusicButton : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-        
+        muted = SoundManager.mutedMusic;
+        disableLine.SetActive(muted);
     }
 	
 	// Update is called once per frame
@@ -23,8 +24,8 @@ public class MusicButton : MonoBehaviour {
 
     public void Mute()
     {
-        // muted starts false on each load and is not read back from the music source, so it tracks
-        // only this button's own presses.
+        // muted is read from the music source on each load, and then flips with this button's own
+        // presses.
         muted = !muted;
         disableLine.SetActive(muted);
         SoundManager.Instance.sourceMusic.mute = muted;

@@ -46,13 +46,13 @@ public class Score : MonoBehaviour
             }
 
             // Play ends on reaching the target or on the fifth hit. attackTime is passed as the
-            // result status.
+            // result status, held at 4 when the target is reached so that a fifth hit can still win.
             if (value >= target || attackTime > 4)
             {
                 tScore.text = curScore.ToString();
                 tScoreResult.text = value.ToString();
                 tHScoreResult.text = HScore.ToString();
-                result.OnLoad(attackTime);
+                result.OnLoad(value >= target && attackTime > 4 ? 4 : attackTime);
             }
             tScore.text = value.ToString();
             curScore = value;

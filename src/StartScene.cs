@@ -16,6 +16,8 @@ public class StartScene : MonoBehaviour
         // restart it.
         SoundManager.playIntro();
         RequestBanner();
+        muted = SoundManager.mutedMusic;
+        disableLine.SetActive(muted);
     }
 
     // Update is called once per frame
@@ -48,7 +50,8 @@ public class StartScene : MonoBehaviour
 
     public void Mute()
     {
-        // This toggle and MusicButton's each keep their own flag, and neither reads the other.
+        // This toggle and MusicButton's each keep their own flag, read from the music source when
+        // their scene starts.
         muted = !muted;
         disableLine.SetActive(muted);
         SoundManager.Instance.sourceMusic.mute = muted;

@@ -83,11 +83,21 @@ public class JobTests
     [Fact]
     public void ArrowDrags_AdvanceTheCharacter()
     {
-        Play("click StartGame Menu", "press -3 -1.5", "move -3 1.5");
+        Play("click StartGame Menu");
+        // With Unity's default physics step of 0.02 s, one frame in six has none, and a press is still seen in it.
+        Engine.fixedStep = 0.02f;
+        for (int frames = 1; frames <= 6; frames++)
+        {
+            Play("wait " + frames / 60f, "press -3 -1.5", "move -3 0");
+            Assert.Equal(new Vector3(-3, 0, 0), Find("StartPoint").transform.position);
+            Play("release");
+        }
+        Engine.fixedStep = 1f / 60;
+        Play("press -3 -1.5", "move -3 1.5", "release");
         Assert.Equal(1, Character.values["CharacterState"]);
         Assert.False(Shown("ArrowUp"));
         Assert.True(Shown("ArrowDown"));
-        Play("release", "press 3 1.5", "move 3 -1.5");
+        Play("press 3 1.5", "move 3 -1.5", "release");
         Assert.Equal(2, Character.values["CharacterState"]);
         Assert.False(Shown("ArrowDown"));
         Assert.True(Find("Character").GetComponent<Character>().IsReadyForSparking());
@@ -155,7 +165,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Score_FifthHitLosesWithoutNextOrStars()
+    public void Score_FifthHitLosesWithoutNextOrStarsUnlessItReachesTheTarget()
     {
         Ready();
         for (int i = 0; i < 4; i++) Hit("1");
@@ -163,6 +173,11 @@ public class JobTests
         Hit("1");
         Assert.Equal("Lose", Text("Title"));
         Assert.False(Shown("Next") || Shown("Star1"));
+        Play(Drags.Prepend("click OnClickReplay Result").ToArray());
+        for (int i = 0; i < 4; i++) Hit("1");
+        Hit("0");
+        Assert.Equal("Win", Text("Title"));
+        Assert.True(Shown("Next"));
     }
 
     [Fact]
