@@ -39,12 +39,12 @@ public class Character : MonoBehaviour
             state++;
         }
      
-        if (state == 1)
+        if (state == (int)CharacterState.ShirtUp)
         {
             arrowUp.SetActive(false);
             arrowDown.SetActive(true);
         }
-        else if (state == 2)
+        else if (state == (int)CharacterState.PantDown)
         {
             arrowDown.SetActive(false);
         }
@@ -66,7 +66,7 @@ public class Character : MonoBehaviour
 
     public void OnScare()
     {
-        ani.SetInteger("CharacterState", 4);
+        ani.SetInteger("CharacterState", (int)CharacterState.Scare);
     }
     public void OnIdleHit()
     {
@@ -77,7 +77,7 @@ public class Character : MonoBehaviour
     public bool IsReadyForSparking()
     {
         // True after two successful drags.
-        if (state >= 2)
+        if (state >= (int)CharacterState.PantDown)
         {
             return true;
         }
