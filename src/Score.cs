@@ -20,7 +20,7 @@ public class Score : MonoBehaviour
     int level=-1;
     int hScore =-1;
     Animator ani;
-    int attackTime = -1;
+    int hitCount = -1;
 
 
     public int CurScore
@@ -34,9 +34,9 @@ public class Score : MonoBehaviour
         {
             // HScore keeps only values above the saved best.
             HScore = value;
-            // attackTime starts at -1, so the 0 set in Start brings it to 0, and each hit then
+            // hitCount starts at -1, so the 0 set in Start brings it to 0, and each hit then
             // counts 1, 2, 3 and so on.
-            attackTime++;
+            hitCount++;
             if (addscore != null)
             {
                 // The popup shows the gain. For example, going from 1500 to 2400 shows +900.
@@ -45,14 +45,14 @@ public class Score : MonoBehaviour
                 ani.SetTrigger("Scored");
             }
 
-            // Play ends on reaching the target or on the fifth hit. attackTime is passed as the
+            // Play ends on reaching the target or on the fifth hit. hitCount is passed as the
             // result status, held at 4 when the target is reached so that a fifth hit can still win.
-            if (value >= target || attackTime > 4)
+            if (value >= target || hitCount > 4)
             {
                 tScore.text = curScore.ToString();
                 tScoreResult.text = value.ToString();
                 tHScoreResult.text = HScore.ToString();
-                result.OnLoad(value >= target && attackTime > 4 ? 4 : attackTime);
+                result.OnLoad(value >= target && hitCount > 4 ? 4 : hitCount);
             }
             tScore.text = value.ToString();
             curScore = value;
