@@ -33,10 +33,6 @@ public class AddScore : MonoBehaviour {
 
     void Update()
     {
-        Color color=label.color;
-        color.a = 0;
-
-
         transform.Translate(Vector3.up * 0.05f);
     }
         

@@ -21,7 +21,7 @@ public class SoundManager : MonoBehaviour
                     GameObject prefab = (GameObject)Resources.Load("SoundManager");
                     if (prefab != null)
                     {
-                        GameObject obj = Instantiate(prefab) as GameObject ;
+                        GameObject obj = Instantiate(prefab);
                         if (obj != null)
                         {
                             _instance = obj.GetComponent<SoundManager>();

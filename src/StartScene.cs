@@ -60,10 +60,9 @@ public class StartScene : MonoBehaviour
     void RequestBanner()
     {
         string AD_UNIT_ID_ANDROID = "ca-app-pub-0000000000000000/0000000000";
-        admob.Admob ad = admob.Admob.Instance();
         // Runs on every menu Start, so the banner is set up and shown again each time the menu
         // loads.
-        ad.initAdmob(AD_UNIT_ID_ANDROID, AD_UNIT_ID_ANDROID);
+        admob.Admob.Instance().initAdmob(AD_UNIT_ID_ANDROID, AD_UNIT_ID_ANDROID);
         admob.Admob.Instance().showBannerRelative(admob.AdSize.SmartBanner, admob.AdPosition.BOTTOM_LEFT, 0, "defaultBanner");
     }
 
