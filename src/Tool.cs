@@ -16,9 +16,9 @@ public class Tool : MonoBehaviour {
     bool loaded;
     bool move = true;
     Vector3 startPoint = new Vector3(7.3f, 2.7f, 90);
-    const float w = 2.8f;
-    const float h= 2.2f;
-    const int c = 2;
+    const float cellWidth = 2.8f;
+    const float cellHeight= 2.2f;
+    const int columns = 2;
 
     // Use this for initialization
     void Start () {
@@ -31,7 +31,7 @@ public class Tool : MonoBehaviour {
         foreach (Equipment quip in System.Enum.GetValues(typeof(Equipment)))
         {
             GameObject g =   GameObject.Instantiate<GameObject>(item, transform, false);
-            g.transform.position = startPoint + new Vector3(w*(i%c), -h*(i/c), 0);
+            g.transform.position = startPoint + new Vector3(cellWidth*(i%columns), -cellHeight*(i/columns), 0);
             g.SetActive(true);
             g.GetComponent<ToolItem>().quip = quip;
 
