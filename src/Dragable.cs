@@ -53,7 +53,7 @@ public abstract class Dragable : MonoBehaviour
         if (!Input.GetMouseButton(0) && dragging)
         {
 
-            EndDraging();
+            EndDragging();
         }
         
 
@@ -80,7 +80,7 @@ public abstract class Dragable : MonoBehaviour
         }
     }
 
-    void EndDraging()
+    void EndDragging()
     {
         if (startPoint)
         {
