@@ -17,7 +17,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => Alive(o);
 
-        public static Object Instantiate(Object original) => Instantiate(original, null);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate(original, null);
         public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) => Instantiate(original, parent);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent);
